@@ -19,8 +19,7 @@ public class ItensBehaviourScript : MonoBehaviour {
 
 	public int atualUpgrade;
 	/// <summary>
-	/// Start overwrites these from PlayerPrefs. Missing keys read 0, and users floor them at 1 and
-	/// 700.
+	/// Start overwrites these from PlayerPrefs. Missing keys read these same defaults, 1 and 700.
 	/// </summary>
 	public static int maxBullets = 1;
 	public static int maxBulletSpeed = 700;
@@ -278,8 +277,8 @@ public class ItensBehaviourScript : MonoBehaviour {
 
 	public void GetSave ()
 	{
-		maxBullets = PlayerPrefs.GetInt ("MaxBullets");
-		maxBulletSpeed = PlayerPrefs.GetInt ("MaxBulletSpeed");
+		maxBullets = PlayerPrefs.GetInt ("MaxBullets", 1);
+		maxBulletSpeed = PlayerPrefs.GetInt ("MaxBulletSpeed", 700);
 	}
 
 	public void ShowAD()
@@ -300,6 +299,8 @@ public class ItensBehaviourScript : MonoBehaviour {
 
 	public void ResetEverything()
 	{
+		PlayerPrefs.DeleteAll ();
+		SceneManager.LoadScene (SceneManager.GetActiveScene ().name);
 	}
 
 }
