@@ -45,20 +45,22 @@ public static class Host
 		else if (words[0] == "hit")
 		{
 			GameObject shot = Engine.objects.FirstOrDefault(o => o.GetComponent<BulletColisionScript>() != null);
+			GameObject target = GameObject.Find(rest);
 			if (shot == null)
 				Console.WriteLine("no shot is alive");
-			else if (GameObject.Find(rest) == null)
+			else if (target == null)
 				Console.WriteLine(rest + " is not in the scene");
 			else
-				shot.SendMessage("OnCollisionEnter2D", new Collision2D(GameObject.Find(rest)));
+				shot.SendMessage("OnCollisionEnter2D", new Collision2D(target));
 		}
 		else
 		{
 			string name = string.Join(" ", words.Take(words.Length - 1));
-			if (GameObject.Find(name) == null)
+			GameObject target = GameObject.Find(name);
+			if (target == null)
 				Console.WriteLine(name + " is not in the scene");
 			else
-				GameObject.Find(name).SendMessage(words[words.Length - 1]);
+				target.SendMessage(words[words.Length - 1]);
 		}
 		Engine.EndFrame();
 	}
