@@ -285,16 +285,17 @@ public class ItensBehaviourScript : MonoBehaviour {
 	{
 		if (Advertisement.IsReady()) 
 		{
-			// Coins are added right after Show. MoreCoins does not grant them.
+			// MoreCoins grants the coins once the view is finished.
 			var options = new ShowOptions { resultCallback = MoreCoins };
 		Advertisement.Show ("rewardedVideo", options);
-		AddCoins ();
 		}
 
 	}
 
 	public void MoreCoins(ShowResult obj)
 	{
+		if (obj == ShowResult.Finished)
+			AddCoins ();
 	}
 
 	public void ResetEverything()

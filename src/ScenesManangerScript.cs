@@ -174,19 +174,19 @@ public class ScenesManangerScript : MonoBehaviour
 		{
 		var options = new ShowOptions { resultCallback = SkipLevel };
 		Advertisement.Show ("rewardedVideo", options);
-
-			// Unlocking happens when the ad starts. The callback only changes the stage.
-			if (unlockedLevels < levelToUnlock)
-			{
-				unlockedLevels = levelToUnlock;
-			}}
+		}
 
 	}
 
 	public void SkipLevel(ShowResult obj)
 	{
-		// A skipped or failed view leaves the player on this screen.
+		// Only a finished view unlocks and changes the stage. A skipped or failed one leaves the
+		// player on this screen.
 		if (obj == ShowResult.Finished) {
+			if (unlockedLevels < levelToUnlock)
+			{
+				unlockedLevels = levelToUnlock;
+			}
 			GoToNextStage();
 		}
 	}

@@ -1,5 +1,6 @@
 // A stand-in of the Unity Ads service, not the service: no ad is fetched or shown. An ad "plays" by
-// printing its placement, and a rewarded one reports Finished at the start of the next frame.
+// printing its placement, and a rewarded one reports its result (Finished unless a test sets
+// another) at the start of the next frame.
 using System;
 
 namespace UnityEngine.Advertisements
@@ -19,6 +20,7 @@ namespace UnityEngine.Advertisements
 	public static class Advertisement
 	{
 		static bool initialized;
+		public static ShowResult result = ShowResult.Finished;
 
 		public static void Initialize(string gameId)
 		{
@@ -34,7 +36,7 @@ namespace UnityEngine.Advertisements
 		{
 			Console.WriteLine("Ad " + placementId);
 			if (options != null)
-				Engine.next.Add(() => options.resultCallback(ShowResult.Finished));
+				Engine.next.Add(() => options.resultCallback(result));
 		}
 	}
 }

@@ -21,6 +21,7 @@ public class GameTests
 		PlayerPrefs.DeleteAll();
 		ScenesManangerScript.ADCounter = 0;
 		ScenesManangerScript.levelSection = 0;
+		Advertisement.result = ShowResult.Finished;
 		Console.SetOut(output);
 	}
 
@@ -232,11 +233,11 @@ public class GameTests
 	[Fact]
 	public void SkippedAdLeavesThePlayerInTheLevel()
 	{
-		Play("Level1", "GameController OpenAdWindow");
-		GameObject.Find("GameController").SendMessage("SkipLevel", ShowResult.Skipped);
-		Run("GameController CloseAdWindow", "wait 0.02");
+		Advertisement.result = ShowResult.Skipped;
+		Play("Level1", "GameController OpenAdWindow", "GameController ShowAD", "GameController CloseAdWindow", "wait 0.02");
 		Assert.Equal("Level1", Scene);
 		Assert.False(Find("AdWindow").active);
+		Assert.Equal(0, ScenesManangerScript.unlockedLevels);
 	}
 
 	[Fact]
@@ -271,7 +272,7 @@ public class GameTests
 	[Fact]
 	public void SkinIsBoughtEquippedAndWornByTargets()
 	{
-		Play("Shop", "Shop ShowAD", "Shop Skin03", "Shop BuySkin", "Shop EquipSkin", "wait 0.02");
+		Play("Shop", "Shop ShowAD", "wait 0.02", "Shop Skin03", "Shop BuySkin", "Shop EquipSkin", "wait 0.02");
 		Assert.Equal(20, ScoreBehaviourScript.coins);
 		Assert.Equal(1, PlayerPrefs.GetInt("SkinSave3"));
 		Assert.False(Find("Price03").GetComponent<Text>().enabled);
@@ -287,7 +288,7 @@ public class GameTests
 	{
 		Play("Shop", "Shop Skin03", "Shop BuySkin");
 		Assert.Equal(0, PlayerPrefs.GetInt("SkinSave3"));
-		Run("Shop ShowAD", "Shop BuySkin", "Shop BuySkin");
+		Run("Shop ShowAD", "wait 0.02", "Shop BuySkin", "Shop BuySkin");
 		Assert.Equal(20, ScoreBehaviourScript.coins);
 		Run("Shop Skin04", "Shop EquipSkin");
 		Assert.Equal(0, PlayerPrefs.GetInt("AtualNPCSkin"));
@@ -301,7 +302,7 @@ public class GameTests
 		Assert.True(Find("UpgradePanel").active);
 		Assert.True(On("SkinsTab"));
 		Assert.False(On("UpgradesTab"));
-		Run("Shop SkinShopChanger", "Shop ShowAD", "Shop Skin03", "Shop BuySkin", "wait 0.02");
+		Run("Shop SkinShopChanger", "Shop ShowAD", "wait 0.02", "Shop Skin03", "Shop BuySkin", "wait 0.02");
 		Assert.True(Find("SkinPanel").active);
 		Assert.False(On("SkinsTab"));
 		Assert.False(On("Buy"));
@@ -314,7 +315,7 @@ public class GameTests
 	public void UpgradesAreBoughtAndUsedInTheNextLevel()
 	{
 		Play("Shop", Enumerable.Repeat("Shop ShowAD", 20).ToArray());
-		Run("Shop UpgradeShopChanger", "Shop Upgrade00", "Shop BuySkin", "Shop Upgrade02", "Shop BuySkin");
+		Run("wait 0.02", "Shop UpgradeShopChanger", "Shop Upgrade00", "Shop BuySkin", "Shop Upgrade02", "Shop BuySkin");
 		Run("GameController GoToLevels", "GameController GoToNextStage", "wait 0.02");
 		Assert.Equal("2", TextOf("Bullets"));
 		Run("Player Shoot", "wait 0.02");
@@ -337,6 +338,9 @@ public class GameTests
 		Play("Shop", "Shop ShowAD", "wait 0.02");
 		Assert.Contains("Ad rewardedVideo", output.ToString());
 		Assert.Equal("COINS: 50", TextOf("Coins"));
+		Advertisement.result = ShowResult.Skipped;
+		Run("Shop ShowAD", "wait 0.02");
+		Assert.Equal("COINS: 50", TextOf("Coins"));
 	}
 
 	[Fact]
@@ -344,7 +348,7 @@ public class GameTests
 	{
 		PlayerPrefs.SetInt("UnlockedLevels", 2);
 		PlayerPrefs.SetInt("MaxBullets", 2);
-		Play("Shop", "Shop ShowAD", "Shop Skin03", "Shop BuySkin", "Shop EquipSkin", "Shop ResetEverything", "wait 0.02");
+		Play("Shop", "Shop ShowAD", "wait 0.02", "Shop Skin03", "Shop BuySkin", "Shop EquipSkin", "Shop ResetEverything", "wait 0.02");
 		Assert.Equal("COINS: 0", TextOf("Coins"));
 		Assert.True(Find("Price03").GetComponent<Text>().enabled);
 		Assert.Equal(0, Find("Shop").GetComponent<ItensBehaviourScript>().changer);
