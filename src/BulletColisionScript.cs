@@ -15,7 +15,7 @@ public class BulletColisionScript : MonoBehaviour {
 	public AudioClip ExplosionSound;
 	public AudioClip KillSound;
 
-	private float a;
+	private float lifeTime;
 
 	// Use this for initialization
 	void Start () {
@@ -25,11 +25,11 @@ public class BulletColisionScript : MonoBehaviour {
 	void Update () 
 	{
 		// Shot lifetime: after 5 seconds the shot explodes on its own, whatever it is touching.
-		a += Time.deltaTime; 
-		if (a > 5)
+		lifeTime += Time.deltaTime; 
+		if (lifeTime > 5)
 		{
 			PlayerScript.shoots--;
-			a=0;
+			lifeTime=0;
 				
 			GameObject game =  GameObject.FindGameObjectWithTag("GameController");
 			game.SendMessage("PlaySound",ExplosionSound);
