@@ -292,9 +292,9 @@ public class ItensBehaviourScript : MonoBehaviour {
 
 	}
 
-	public void MoreCoins(ShowResult obj)
+	public void MoreCoins(ShowResult result)
 	{
-		if (obj == ShowResult.Finished)
+		if (result == ShowResult.Finished)
 			AddCoins ();
 	}
 

@@ -178,11 +178,11 @@ public class ScenesManangerScript : MonoBehaviour
 
 	}
 
-	public void SkipLevel(ShowResult obj)
+	public void SkipLevel(ShowResult result)
 	{
 		// Only a finished view unlocks and changes the stage. A skipped or failed one leaves the
 		// player on this screen.
-		if (obj == ShowResult.Finished) {
+		if (result == ShowResult.Finished) {
 			if (unlockedLevels < levelToUnlock)
 			{
 				unlockedLevels = levelToUnlock;
