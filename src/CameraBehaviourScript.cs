@@ -10,11 +10,9 @@ public class CameraBehaviourScript : MonoBehaviour
 	// Update is called once per frame
 	void Update () {
 
-		Vector3 cam = this.inicial;
 		// The camera eases back toward inicial each frame. The shake offset is added afterwards,
 		// so it settles once shakeTime runs out.
-		Vector3 pos = Vector3.Lerp(this.transform.position, cam, 5f * Time.deltaTime);
-		this.transform.position = pos;
+		transform.position = Vector3.Lerp(transform.position, inicial, 5f * Time.deltaTime);
 
 		if (shakeTime > 0)
 		{
@@ -31,7 +29,6 @@ public class CameraBehaviourScript : MonoBehaviour
 	/// </summary>
 	void ShakeCamera (float shakeTime2)
 	{
-		shakeTime = 0;
 		shakeTime = shakeTime2;
 	}
 }
