@@ -8,7 +8,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// One test for each job of ../shared/JOBS.md, driven through the example's scenes and commands, then
+/// One test for each job of the game, driven through the example's scenes and commands, then
 /// the rules the jobs rest on. The engine's state is static, as in Unity, so all run in one class, one
 /// at a time, each from cleared PlayerPrefs and its own scene load.
 /// </summary>
