@@ -183,10 +183,7 @@ public class ScenesManangerScript : MonoBehaviour
 		// Only a finished view unlocks and changes the stage. A skipped or failed one leaves the
 		// player on this screen.
 		if (result == ShowResult.Finished) {
-			if (unlockedLevels < levelToUnlock)
-			{
-				unlockedLevels = levelToUnlock;
-			}
+			UnlockNextLevel (levelToUnlock);
 			GoToNextStage();
 		}
 	}
